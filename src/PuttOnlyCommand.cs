@@ -1,5 +1,3 @@
-using System;
-using PuttOnly.Core;
 using UnityEngine;
 
 namespace PuttOnly
