@@ -8,26 +8,24 @@ public class Hittable
 {
     public Vector3 LastDirection { get; private set; }
     public bool LastIsPutt { get; private set; }
-    public PlayerGolfer LastHitter { get; private set; }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void HitWithGolfSwing(Vector3 worldDirection, bool isPutt, PlayerGolfer hitter)
     {
-        Keep(worldDirection, isPutt, hitter);
+        Keep(worldDirection, isPutt);
     }
 
     // The host's handler of a swing command, named as the network layer generates it.
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void UserCode_CmdHitWithGolfSwing__Vector3__Boolean__PlayerGolfer(Vector3 worldDirection, bool isPutt, PlayerGolfer hitter)
     {
-        Keep(worldDirection, isPutt, hitter);
+        Keep(worldDirection, isPutt);
     }
 
-    private void Keep(Vector3 worldDirection, bool isPutt, PlayerGolfer hitter)
+    private void Keep(Vector3 worldDirection, bool isPutt)
     {
         LastDirection = worldDirection;
         LastIsPutt = isPutt;
-        LastHitter = hitter;
     }
 }
 
